@@ -21,6 +21,8 @@ namespace Altetro.TagPrint
         private static readonly UsbOperation newUsb = new UsbOperation();
         static void Main(string[] args)
         {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
             var path = Path.Combine(Environment.CurrentDirectory, @"logs/logs.txt");
             Serilog.Log.Logger = new LoggerConfiguration().WriteTo.Console()
             .WriteTo.File(path, rollingInterval: RollingInterval.Day, restrictedToMinimumLevel: LogEventLevel.Information).CreateLogger();

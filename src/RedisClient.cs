@@ -41,7 +41,7 @@ namespace Altetro.TagPrint
                 }
                 catch (System.Exception e)
                 {
-                    Log.Error("Redis连接异常，请确保主收银台已开启！", e);
+                    Log.Error(e, "Redis连接异常，请确保主收银台已开启！");
                     Task.Delay(5000).Wait();
                 }
             }
