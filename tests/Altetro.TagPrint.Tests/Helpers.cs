@@ -89,7 +89,9 @@ namespace Altetro.TagPrint.Tests
             if (!_process.HasExited)
             {
                 _process.Kill();
+                _process.WaitForExit();
             }
+            Directory.Delete(Folder, true);
         }
     }
 
