@@ -7,9 +7,6 @@ namespace Altetro.TagPrint.Tests
     public class TagPrintTests : IClassFixture<Redis>
     {
         private const string DineIn = """{"Order":{"DeskName":"B12","DayNo":7,"StoreName":"总店","Goods":[{"Name":"奶茶","Quantity":2,"ActualCost":18,"SubmitTime":"2026-12-13T08:05:00+08:00","Info":{"Format":"大杯","Attribute":"少糖","Unit":"杯"}},{"Name":"咖啡","Quantity":1,"ActualCost":25.5,"SubmitTime":"2026-12-13T08:06:00+08:00","Info":{"Format":" ","Attribute":"热","Unit":"杯"}}]}}""";
-        private const string Tea1 = "餐台:B12           2/1";
-        private const string Tea2 = "餐台:B12           2/2";
-        private const string Coffee = "餐台:B12           1/1";
         private readonly Redis _redis;
 
         public TagPrintTests(Redis redis)
@@ -26,6 +23,14 @@ namespace Altetro.TagPrint.Tests
                 + $"TEXT {left},{top + 132},\"TSS24.BF2\",0,1,1,\"{timeAndPrice}\"\r\n"
                 + $"TEXT {left},{top + 162},\"TSS24.BF2\",0,1,1,\"{store}\"\r\n"
                 + "PRINT 1,1\r\n";
+        }
+
+        /// <summary>The three labels of <see cref="DineIn"/>.</summary>
+        private static string DineInLabels(int left = 0, int top = 0)
+        {
+            return Label("餐台:B12           2/1", "奶茶(杯)", "大杯,少糖", "12-13 08:05       ￥18", "总店", left, top)
+                + Label("餐台:B12           2/2", "奶茶(杯)", "大杯,少糖", "12-13 08:05       ￥18", "总店", left, top)
+                + Label("餐台:B12           1/1", "咖啡(杯)", "热", "12-13 08:06     ￥25.5", "总店", left, top);
         }
 
         [Fact]
@@ -65,9 +70,7 @@ namespace Altetro.TagPrint.Tests
             _redis.Publish(DineIn);
             service.WaitFor("----订单打印完成----");
 
-            Assert.Equal(Label(Tea1, "奶茶(杯)", "大杯,少糖", "12-13 08:05       ￥18", "总店", 10, 5)
-                + Label(Tea2, "奶茶(杯)", "大杯,少糖", "12-13 08:05       ￥18", "总店", 10, 5)
-                + Label(Coffee, "咖啡(杯)", "热", "12-13 08:06     ￥25.5", "总店", 10, 5), service.Labels);
+            Assert.Equal(DineInLabels(10, 5), service.Labels);
             var output = service.Stop();
             var log = File.ReadAllText(Path.Combine(service.Folder, "logs", $"logs{DateTime.Now:yyyyMMdd}.txt"));
             foreach (var line in new[] { "----打印订单：餐台[B12], 当日流水[7]----", "打印商品：奶茶", "打印商品：咖啡", "----订单打印完成----", "服务退出..." })
@@ -113,9 +116,7 @@ namespace Altetro.TagPrint.Tests
 
             Assert.Equal(Burger("京东单号: 5        1/1") + Burger("美团单号: 5        1/1")
                 + Burger("饿了么单号: 5      1/1") + Burger("单号: 5            1/1")
-                + Label(Tea1, "奶茶(杯)", "大杯,少糖", "12-13 08:05       ￥18", "总店")
-                + Label(Tea2, "奶茶(杯)", "大杯,少糖", "12-13 08:05       ￥18", "总店")
-                + Label(Coffee, "咖啡(杯)", "热", "12-13 08:06     ￥25.5", "总店")
+                + DineInLabels()
                 + Burger("美团单号: 5        1/1"), service.Labels);
         }
 
@@ -130,8 +131,7 @@ namespace Altetro.TagPrint.Tests
             _redis.Publish(DineIn);
             service.WaitFor("----订单打印完成----");
 
-            Assert.Contains(Label(Coffee, "咖啡(杯)", "热", "12-13 08:06     ￥25.5", "总店"), service.Labels);
-            Assert.DoesNotContain("C3", service.Labels);
+            Assert.Equal(DineInLabels(), service.Labels);
             var output = service.Stop();
             Assert.Equal(2, output.Split("打印订单出错").Length - 1);
         }
@@ -146,7 +146,7 @@ namespace Altetro.TagPrint.Tests
             using var redis = Redis.On(port);
             redis.Publish(DineIn);
             service.WaitFor("----订单打印完成----");
-            Assert.Contains(Label(Tea1, "奶茶(杯)", "大杯,少糖", "12-13 08:05       ￥18", "总店"), service.Labels);
+            Assert.Equal(DineInLabels(), service.Labels);
             Assert.Contains("服务退出...", service.Stop());
         }
     }
