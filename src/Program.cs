@@ -151,37 +151,43 @@ namespace Altetro.TagPrint
             {
                 if (newUsb.LinkUSB(i))
                 {
-                    for (int j = 0; j < good.Quantity; j++)
+                    try
                     {
-                        // The unit count is right-aligned to fill a 22-column line. With width 9
-                        // the padding target is 13; if the header reaches 22 columns or more,
-                        // PadLeft gets a zero or negative width and throws.
-                        var index = des + $"{good.Quantity}/{j + 1}".PadLeft(22 - desLen);
+                        for (int j = 0; j < good.Quantity; j++)
+                        {
+                            // The unit count is right-aligned to fill a 22-column line. With width 9
+                            // the padding target is 13; if the header reaches 22 columns or more,
+                            // PadLeft gets a zero or negative width and throws.
+                            var index = des + $"{good.Quantity}/{j + 1}".PadLeft(22 - desLen);
 
-                        // The label setup is resent before every unit because CLS clears the
-                        // buffer that each PRINT consumes.
-                        SendData2USB("SIZE 35 mm,25 mm\r\n");
-                        SendData2USB("GAP 2 mm,0 mm\r\n");
-                        SendData2USB("OFFSET 15 mm\r\n");
-                        SendData2USB("CLS\r\n");
-                        SendData2USB("DENSITY 7\r\n");
-                        SendData2USB("REFERENCE 0,0\r\n");
-                        // Left and Top shift every line together; each line keeps a fixed offset
-                        // below Top.
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 7},\"TSS24.BF2\",0,1,1,\"{index}\"\r\n");
-                        // The name line uses double height, which is why the next line starts 55
-                        // dots lower rather than 35.
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 42},\"TSS24.BF2\",0,1,2,\"{good.Name}({good.Info.Unit})\"\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 97},\"TSS24.BF2\",0,1,1,\"{attr}\"\r\n");
-                        // SubmitTime is nullable; when it is null the time is blank and only the
-                        // price shows.
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 132},\"TSS24.BF2\",0,1,1,\"{good.SubmitTime:MM-dd HH:mm}{price}\"\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 162},\"TSS24.BF2\",0,1,1,\"{order.StoreName}\"\r\n");
-                        SendData2USB("PRINT 1,1\r\n");
+                            // The label setup is resent before every unit because CLS clears the
+                            // buffer that each PRINT consumes.
+                            SendData2USB("SIZE 35 mm,25 mm\r\n");
+                            SendData2USB("GAP 2 mm,0 mm\r\n");
+                            SendData2USB("OFFSET 15 mm\r\n");
+                            SendData2USB("CLS\r\n");
+                            SendData2USB("DENSITY 7\r\n");
+                            SendData2USB("REFERENCE 0,0\r\n");
+                            // Left and Top shift every line together; each line keeps a fixed offset
+                            // below Top.
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 7},\"TSS24.BF2\",0,1,1,\"{index}\"\r\n");
+                            // The name line uses double height, which is why the next line starts 55
+                            // dots lower rather than 35.
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 42},\"TSS24.BF2\",0,1,2,\"{good.Name}({good.Info.Unit})\"\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 97},\"TSS24.BF2\",0,1,1,\"{attr}\"\r\n");
+                            // SubmitTime is nullable; when it is null the time is blank and only the
+                            // price shows.
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 132},\"TSS24.BF2\",0,1,1,\"{good.SubmitTime:MM-dd HH:mm}{price}\"\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 162},\"TSS24.BF2\",0,1,1,\"{order.StoreName}\"\r\n");
+                            SendData2USB("PRINT 1,1\r\n");
+                        }
                     }
-
-                    // The port is closed after each printer so the next index can be linked.
-                    newUsb.CloseUSBPort();
+                    finally
+                    {
+                        // The port is closed after each printer, even when a label fails, so the next index
+                        // and the next item can be linked.
+                        newUsb.CloseUSBPort();
+                    }
                 }
             }
         }
@@ -214,25 +220,30 @@ namespace Altetro.TagPrint
             {
                 if (newUsb.LinkUSB(i))
                 {
-                    for (int j = 0; j < good.Quantity; j++)
+                    try
                     {
-                        var index = des + $"{good.Quantity}/{j + 1}".PadLeft(22 - desLen);
+                        for (int j = 0; j < good.Quantity; j++)
+                        {
+                            var index = des + $"{good.Quantity}/{j + 1}".PadLeft(22 - desLen);
 
-                        SendData2USB("SIZE 35 mm,25 mm\r\n");
-                        SendData2USB("GAP 2 mm,0 mm\r\n");
-                        SendData2USB("OFFSET 15 mm\r\n");
-                        SendData2USB("CLS\r\n");
-                        SendData2USB("DENSITY 7\r\n");
-                        SendData2USB("REFERENCE 0,0\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 7},\"TSS24.BF2\",0,1,1,\"{index}\"\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 42},\"TSS24.BF2\",0,1,2,\"{good.Name}({good.Info.Unit})\"\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 97},\"TSS24.BF2\",0,1,1,\"{attr}\"\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 132},\"TSS24.BF2\",0,1,1,\"{good.CreatedTime:MM-dd HH:mm}{price}\"\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 162},\"TSS24.BF2\",0,1,1,\"{order.StoreName}\"\r\n");
-                        SendData2USB("PRINT 1,1\r\n");
+                            SendData2USB("SIZE 35 mm,25 mm\r\n");
+                            SendData2USB("GAP 2 mm,0 mm\r\n");
+                            SendData2USB("OFFSET 15 mm\r\n");
+                            SendData2USB("CLS\r\n");
+                            SendData2USB("DENSITY 7\r\n");
+                            SendData2USB("REFERENCE 0,0\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 7},\"TSS24.BF2\",0,1,1,\"{index}\"\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 42},\"TSS24.BF2\",0,1,2,\"{good.Name}({good.Info.Unit})\"\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 97},\"TSS24.BF2\",0,1,1,\"{attr}\"\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 132},\"TSS24.BF2\",0,1,1,\"{good.CreatedTime:MM-dd HH:mm}{price}\"\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 162},\"TSS24.BF2\",0,1,1,\"{order.StoreName}\"\r\n");
+                            SendData2USB("PRINT 1,1\r\n");
+                        }
                     }
-
-                    newUsb.CloseUSBPort();
+                    finally
+                    {
+                        newUsb.CloseUSBPort();
+                    }
                 }
             }
         }
@@ -271,25 +282,30 @@ namespace Altetro.TagPrint
             {
                 if (newUsb.LinkUSB(i))
                 {
-                    for (int j = 0; j < good.Quantity; j++)
+                    try
                     {
-                        var index = des + $"{good.Quantity}/{j + 1}".PadLeft(22 - desLen);
+                        for (int j = 0; j < good.Quantity; j++)
+                        {
+                            var index = des + $"{good.Quantity}/{j + 1}".PadLeft(22 - desLen);
 
-                        SendData2USB("SIZE 35 mm,25 mm\r\n");
-                        SendData2USB("GAP 2 mm,0 mm\r\n");
-                        SendData2USB("OFFSET 15 mm\r\n");
-                        SendData2USB("CLS\r\n");
-                        SendData2USB("DENSITY 7\r\n");
-                        SendData2USB("REFERENCE 0,0\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 7},\"TSS24.BF2\",0,1,1,\"{index}\"\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 42},\"TSS24.BF2\",0,1,2,\"{good.Name}({good.Unit})\"\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 97},\"TSS24.BF2\",0,1,1,\"{attr}\"\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 132},\"TSS24.BF2\",0,1,1,\"{order.CreatedTime:MM-dd HH:mm}{price}\"\r\n");
-                        SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 162},\"TSS24.BF2\",0,1,1,\"{order.StoreName}\"\r\n");
-                        SendData2USB("PRINT 1,1\r\n");
+                            SendData2USB("SIZE 35 mm,25 mm\r\n");
+                            SendData2USB("GAP 2 mm,0 mm\r\n");
+                            SendData2USB("OFFSET 15 mm\r\n");
+                            SendData2USB("CLS\r\n");
+                            SendData2USB("DENSITY 7\r\n");
+                            SendData2USB("REFERENCE 0,0\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 7},\"TSS24.BF2\",0,1,1,\"{index}\"\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 42},\"TSS24.BF2\",0,1,2,\"{good.Name}({good.Unit})\"\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 97},\"TSS24.BF2\",0,1,1,\"{attr}\"\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 132},\"TSS24.BF2\",0,1,1,\"{order.CreatedTime:MM-dd HH:mm}{price}\"\r\n");
+                            SendData2USB($"TEXT {AltetroSetting.Setting.Left},{AltetroSetting.Setting.Top + 162},\"TSS24.BF2\",0,1,1,\"{order.StoreName}\"\r\n");
+                            SendData2USB("PRINT 1,1\r\n");
+                        }
                     }
-
-                    newUsb.CloseUSBPort();
+                    finally
+                    {
+                        newUsb.CloseUSBPort();
+                    }
                 }
             }
         }

@@ -1,6 +1,7 @@
 // Stand-in for the label printer maker's USB library libUsbContorl (a device): no printer is
 // attached here, so one printer is "found" and whatever is sent to it is appended to
-// usb{index}.prn in the working directory. On a machine with the printer the maker's
+// usb{index}.prn in the working directory. Like a device, a linked port is held until
+// CloseUSBPort, and LinkUSB fails meanwhile. On a machine with the printer the maker's
 // libUsbContorl.dll takes its place.
 using System.IO;
 
@@ -19,6 +20,10 @@ namespace libUsbContorl
 
         public bool LinkUSB(int index)
         {
+            if (_port != null)
+            {
+                return false;
+            }
             _port = new FileStream($"usb{index}.prn", FileMode.Append, FileAccess.Write);
             return true;
         }

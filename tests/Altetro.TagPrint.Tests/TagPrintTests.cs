@@ -128,12 +128,16 @@ namespace Altetro.TagPrint.Tests
             service.WaitFor("订单信息：not json");
             _redis.Publish("""{"Order":{"DeskName":"C3"}}""");
             service.WaitFor("""订单信息：{"Order":{"DeskName":"C3"}}""");
+            // A header wider than the label line fails after the port is linked; the port must be
+            // closed again for the next order.
+            _redis.Publish("""{"Order":{"DeskName":"二楼大包间靠窗一号桌","Goods":[{"Name":"奶茶","Quantity":1,"Info":{}}]}}""");
+            service.WaitFor("订单信息：{\"Order\":{\"DeskName\":\"二楼大包间靠窗一号桌\"");
             _redis.Publish(DineIn);
             service.WaitFor("----订单打印完成----");
 
             Assert.Equal(DineInLabels(), service.Labels);
             var output = service.Stop();
-            Assert.Equal(2, output.Split("打印订单出错").Length - 1);
+            Assert.Equal(3, output.Split("打印订单出错").Length - 1);
         }
 
         [Fact]
