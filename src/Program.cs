@@ -18,7 +18,7 @@ namespace Altetro.TagPrint
         /// as a pattern.
         /// </summary>
         private static readonly RedisChannel _channel = RedisChannel.Literal("altetro-desk:events:TagPrint");
-        private static readonly UsbOperation newUsb = new UsbOperation();
+        private static readonly UsbOperation _usb = new UsbOperation();
         static void Main(string[] args)
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
@@ -125,7 +125,7 @@ namespace Altetro.TagPrint
         /// </summary>
         private static void Print(StoreOrderGoodDto good, StoreOrderDto order)
         {
-            newUsb.FindUSBPrinter();
+            _usb.FindUSBPrinter();
 
             var des = "餐台:" + order.DeskName;
             // Display width in half-width columns: each counted wide character adds one more.
@@ -147,9 +147,9 @@ namespace Altetro.TagPrint
 
             var price = ("￥" + good.ActualCost.ToString()).PadLeft(10);
             var attr = string.Join(",", attrs);
-            for (int i = 0; i < newUsb.USBPortCount; i++)
+            for (int i = 0; i < _usb.USBPortCount; i++)
             {
-                if (newUsb.LinkUSB(i))
+                if (_usb.LinkUSB(i))
                 {
                     try
                     {
@@ -186,7 +186,7 @@ namespace Altetro.TagPrint
                     {
                         // The port is closed after each printer, even when a label fails, so the next index
                         // and the next item can be linked.
-                        newUsb.CloseUSBPort();
+                        _usb.CloseUSBPort();
                     }
                 }
             }
@@ -198,7 +198,7 @@ namespace Altetro.TagPrint
         /// </summary>
         private static void Print(OutOrderGoodDto good, OutOrderDto order)
         {
-            newUsb.FindUSBPrinter();
+            _usb.FindUSBPrinter();
 
             var des = $"外卖单号: {order.DayNo}";
             var desLen = chineseLength(des) + des.Length;
@@ -216,9 +216,9 @@ namespace Altetro.TagPrint
 
             var attr = string.Join(",", attrs);
             var price = ("￥" + good.ActualCost.ToString()).PadLeft(10);
-            for (int i = 0; i < newUsb.USBPortCount; i++)
+            for (int i = 0; i < _usb.USBPortCount; i++)
             {
-                if (newUsb.LinkUSB(i))
+                if (_usb.LinkUSB(i))
                 {
                     try
                     {
@@ -242,7 +242,7 @@ namespace Altetro.TagPrint
                     }
                     finally
                     {
-                        newUsb.CloseUSBPort();
+                        _usb.CloseUSBPort();
                     }
                 }
             }
@@ -271,16 +271,16 @@ namespace Altetro.TagPrint
                 // An unknown source yields null, so the header starts straight at "单号".
                 return default;
             }
-            newUsb.FindUSBPrinter();
+            _usb.FindUSBPrinter();
 
             var des = $"{getSource()}单号: {order.DayNo}";
             var desLen = chineseLength(des) + des.Length;
             var attr = good.Spec;
             var price = ("￥" + good.ActualCost.ToString()).PadLeft(10);
 
-            for (int i = 0; i < newUsb.USBPortCount; i++)
+            for (int i = 0; i < _usb.USBPortCount; i++)
             {
-                if (newUsb.LinkUSB(i))
+                if (_usb.LinkUSB(i))
                 {
                     try
                     {
@@ -304,7 +304,7 @@ namespace Altetro.TagPrint
                     }
                     finally
                     {
-                        newUsb.CloseUSBPort();
+                        _usb.CloseUSBPort();
                     }
                 }
             }
@@ -331,7 +331,7 @@ namespace Altetro.TagPrint
             // Code page 54936 is GB18030, the encoding the TSS24.BF2 font expects for Chinese
             // text.
             byte[] data = Encoding.GetEncoding(54936).GetBytes(str);
-            newUsb.SendData2USB(data, data.Length);
+            _usb.SendData2USB(data, data.Length);
         }
 
         /// <summary>
