@@ -67,7 +67,7 @@ namespace Altetro.TagPrint
 
                                 // Goods must not be null once Order is present, or the catch logs
                                 // the whole message instead of printing.
-                                foreach (var good in model.Order.Goods)
+                                foreach (var good in order.Goods)
                                 {
                                     Print(good, order);
 
@@ -107,7 +107,7 @@ namespace Altetro.TagPrint
                         }
                         catch (Exception ex)
                         {
-                            Log.Logger.Error("打印订单出错：" + ex.Message + Environment.NewLine + "订单信息：" + val + Environment.NewLine + ex?.ToString());
+                            Log.Logger.Error("打印订单出错：" + ex.Message + Environment.NewLine + "订单信息：" + val + Environment.NewLine + ex.ToString());
                         }
                     });
             }

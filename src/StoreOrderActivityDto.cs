@@ -1,4 +1,3 @@
-using Altetro.TagPrint;
 using System;
 
 namespace Altetro.TagPrint
