@@ -129,7 +129,7 @@ namespace Altetro.TagPrint
 
             var des = "餐台:" + order.DeskName;
             // Display width in half-width columns: each counted wide character adds one more.
-            // "餐台:A01" has seven characters, two of them wide, so the width is nine.
+            // "餐台:A01" has six characters, two of them wide, so the width is eight.
             var desLen = chineseLength(des) + des.Length;
 
             var attrs = new List<string>();
@@ -155,9 +155,9 @@ namespace Altetro.TagPrint
                     {
                         for (int j = 0; j < good.Quantity; j++)
                         {
-                            // The unit count is right-aligned to fill a 22-column line. With width 9
-                            // the padding target is 13; if the header reaches 22 columns or more,
-                            // PadLeft gets a zero or negative width and throws.
+                            // The unit count is right-aligned to fill a 22-column line. With width 8
+                            // the padding target is 14; if the header is wider than 22 columns,
+                            // PadLeft gets a negative width and throws.
                             var index = des + $"{good.Quantity}/{j + 1}".PadLeft(22 - desLen);
 
                             // The label setup is resent before every unit because CLS clears the

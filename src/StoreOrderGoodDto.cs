@@ -18,7 +18,7 @@ namespace Altetro.TagPrint
         public StoreOrderGoodStatus Status { get; set; }
 
         /// <summary>
-        /// Hides the base CreatedTime for the sticker time; a null here prints no time.
+        /// Used instead of the base CreatedTime for the sticker time; a null here prints no time.
         /// </summary>
         public DateTimeOffset? SubmitTime { get; set; }
         public DateTimeOffset? RefundedTime { get; set; }
